@@ -2,9 +2,6 @@ namespace Cylaria
 {
     partial class Form1
     {
-        /// <summary>
-        /// Required designer variable.
-        /// </summary>
         private System.Windows.Forms.Button button1;
         /// <summary>
         /// Started after each status message; its tick restores the idle label text and stops it,
@@ -13,6 +10,9 @@ namespace Cylaria
         private System.Windows.Forms.Timer timer1;
         private System.Windows.Forms.Label label1;
         private System.Windows.Forms.Button button2;
+        /// <summary>
+        /// Required designer variable.
+        /// </summary>
         private System.ComponentModel.IContainer components = null;
         /// <summary>
         /// Set by a click handler before any file is written, and read only to build the success
