@@ -18,7 +18,7 @@ namespace Cylaria
         /// Set by a click handler before any file is written, and read only to build the success
         /// text.
         /// </summary>
-        private string syst;
+        private string systemBitness;
 
         /// <summary>
         /// Clean up any resources being used.

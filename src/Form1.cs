@@ -29,51 +29,51 @@ namespace Cylaria
         /// </summary>
         private void button1_Click(object sender, EventArgs e)
         {
-            string confignfilepath1;
-            string confignfilepath2;//64bit
+            string configFilePath32Bit;
+            string configFilePath64Bit;
             string windir;
 
             windir = System.Environment.GetEnvironmentVariable("windir");
 
             // Substring(0, 2) keeps only the drive letter and colon of the Windows folder. For
             // example, "C:\Windows" gives "C:", so both candidate paths are on the system drive.
-            confignfilepath1 = windir.Substring(0, 2) + "\\Program Files\\Common Files\\EIBA sc\\Falcon\\USB";
-            confignfilepath2 = windir.Substring(0, 2) + "\\Program Files (x86)\\Common Files\\EIBA sc\\Falcon\\USB";
+            configFilePath32Bit = windir.Substring(0, 2) + "\\Program Files\\Common Files\\EIBA sc\\Falcon\\USB";
+            configFilePath64Bit = windir.Substring(0, 2) + "\\Program Files (x86)\\Common Files\\EIBA sc\\Falcon\\USB";
 
-            if (Directory.Exists(confignfilepath2))
+            if (Directory.Exists(configFilePath64Bit))
             {
-                syst = "64Bit";
-                confignfilepath2 = confignfilepath2 + "\\GalmeTix USB.inf";
-                if (File.Exists(confignfilepath2))
+                systemBitness = "64Bit";
+                configFilePath64Bit = configFilePath64Bit + "\\GalmeTix USB.inf";
+                if (File.Exists(configFilePath64Bit))
                 {
                     DialogResult result;
                     // Yes is the default button. No leaves the existing file and the label as they
                     // were, and starts no timer.
                     result = MessageBox.Show("The driver is exist,do you want to replace it?", "Message", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
                     if (result == DialogResult.Yes)
-                        CreateInfFile(confignfilepath2);
+                        CreateInfFile(configFilePath64Bit);
                 }
                 else
                 {
-                    CreateInfFile(confignfilepath2);
+                    CreateInfFile(configFilePath64Bit);
                 }
             }
             else
             {
-                syst = "32Bit";
-                if (Directory.Exists(confignfilepath1))
+                systemBitness = "32Bit";
+                if (Directory.Exists(configFilePath32Bit))
                 {
-                    confignfilepath1 = confignfilepath1 + "\\GalmeTix USB.inf";
-                    if (File.Exists(confignfilepath1))
+                    configFilePath32Bit = configFilePath32Bit + "\\GalmeTix USB.inf";
+                    if (File.Exists(configFilePath32Bit))
                     {
                         DialogResult result;
                         result = MessageBox.Show("The driver is exist,do you want to replace it?", "Message", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
                         if (result == DialogResult.Yes)
-                            CreateInfFile(confignfilepath1);
+                            CreateInfFile(configFilePath32Bit);
                     }
                     else
                     {
-                        CreateInfFile(confignfilepath1);
+                        CreateInfFile(configFilePath32Bit);
                     }
                 }
                 else
@@ -181,8 +181,8 @@ namespace Cylaria
 
             configurefile.Close();
 
-            // syst holds whatever the calling click handler set just before this call.
-            label1.Text = "Your system is " + syst + ".The driver create successfully!";
+            // systemBitness holds whatever the calling click handler set just before this call.
+            label1.Text = "Your system is " + systemBitness + ".The driver create successfully!";
             timer1.Start();
 
         }
@@ -272,7 +272,7 @@ namespace Cylaria
 
             configurefile.Close();
 
-            label1.Text = "Your system is " + syst + ".The driver create successfully!";
+            label1.Text = "Your system is " + systemBitness + ".The driver create successfully!";
             timer1.Start();
         }
 
@@ -292,47 +292,47 @@ namespace Cylaria
         /// </summary>
         private void button2_Click(object sender, EventArgs e)
         {
-            string confignfilepath1;
-            string confignfilepath2;//64bit
+            string configFilePath32Bit;
+            string configFilePath64Bit;
             string windir;
 
             windir = System.Environment.GetEnvironmentVariable("windir");
 
-            confignfilepath1 = windir.Substring(0, 2) + "\\Program Files\\Common Files\\EIBA sc\\Falcon\\USB";
-            confignfilepath2 = windir.Substring(0, 2) + "\\Program Files (x86)\\Common Files\\EIBA sc\\Falcon\\USB";
+            configFilePath32Bit = windir.Substring(0, 2) + "\\Program Files\\Common Files\\EIBA sc\\Falcon\\USB";
+            configFilePath64Bit = windir.Substring(0, 2) + "\\Program Files (x86)\\Common Files\\EIBA sc\\Falcon\\USB";
 
-            if (Directory.Exists(confignfilepath2))
+            if (Directory.Exists(configFilePath64Bit))
             {
-                syst = "64Bit";
-                confignfilepath2 = confignfilepath2 + "\\GalmeTix USBRF.inf";
-                if (File.Exists(confignfilepath2))
+                systemBitness = "64Bit";
+                configFilePath64Bit = configFilePath64Bit + "\\GalmeTix USBRF.inf";
+                if (File.Exists(configFilePath64Bit))
                 {
                     DialogResult result;
                     result = MessageBox.Show("The driver is exist,do you want to replace it?", "Message", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
                     if (result == DialogResult.Yes)
-                        CreateRFInfFile(confignfilepath2);
+                        CreateRFInfFile(configFilePath64Bit);
                 }
                 else
                 {
-                    CreateRFInfFile(confignfilepath2);
+                    CreateRFInfFile(configFilePath64Bit);
                 }
             }
             else
             {
-                syst = "32Bit";
-                if (Directory.Exists(confignfilepath1))
+                systemBitness = "32Bit";
+                if (Directory.Exists(configFilePath32Bit))
                 {
-                    confignfilepath1 = confignfilepath1 + "\\GalmeTix USBRF.inf";
-                    if (File.Exists(confignfilepath1))
+                    configFilePath32Bit = configFilePath32Bit + "\\GalmeTix USBRF.inf";
+                    if (File.Exists(configFilePath32Bit))
                     {
                         DialogResult result;
                         result = MessageBox.Show("The driver is exist,do you want to replace it?", "Message", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
                         if (result == DialogResult.Yes)
-                            CreateRFInfFile(confignfilepath1);
+                            CreateRFInfFile(configFilePath32Bit);
                     }
                     else
                     {
-                        CreateRFInfFile(confignfilepath1);
+                        CreateRFInfFile(configFilePath32Bit);
                     }
                 }
                 else
