@@ -97,8 +97,7 @@ namespace Cylaria
 
             // The handle from File.Create is closed at once so the StreamWriter below can open the
             // same path. An existing file ends up replaced, not appended to.
-            FileStream filecofigure = File.Create(configurepath);
-            filecofigure.Close();
+            File.Create(configurepath).Close();
 
             configurefile = new StreamWriter(configurepath);
 
@@ -196,8 +195,7 @@ namespace Cylaria
         {
             StreamWriter configurefile = null;
 
-            FileStream filecofigure = File.Create(configurepath);
-            filecofigure.Close();
+            File.Create(configurepath).Close();
 
             configurefile = new StreamWriter(configurepath);
 
